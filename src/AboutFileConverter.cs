@@ -40,6 +40,16 @@ namespace FileConverter
 		#endregion
 
         /// <summary>
+        /// Build version from the registry, shown when set.
+        /// </summary>
+        public string Version { get; set; }
+
+        /// <summary>
+        /// Build date from the registry, shown when set.
+        /// </summary>
+        public string BuildData { get; set; }
+
+        /// <summary>
         /// constructor of AboutFileConverter class.
         /// </summary>
         public AboutFileConverter()
@@ -110,6 +120,14 @@ namespace FileConverter
                 // assembly that contains this form.
                 Version version = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
                 lblFConvert.Text = Resources.CommonResourceFile.lblFConvert + " " + version.ToString(2);
+                if (!string.IsNullOrEmpty(Version))
+                {
+                    lblFConvert.Text += Environment.NewLine + "Build " + Version;
+                }
+                if (!string.IsNullOrEmpty(BuildData))
+                {
+                    lblFConvert.Text += Environment.NewLine + BuildData;
+                }
                 lblCopyRight.Text = Resources.CommonResourceFile.lblCopyRight;
                 btnOK.Text = Resources.CommonResourceFile.btnOK;
             }

@@ -17,7 +17,6 @@ using BrimerelFisher.Foundation.Configuration;
 using BrimerelFisher.Foundation.FConvert;
 using FileConverter.Classes;
 using FileConverter.Resources;
-using BrimerelFisher.Foundation.Utilities;
 using BrimerelFisher.Foundation.Auditing.CommonUtil;
 using BrimerelFisher.Foundation.Auditing.CFRDBResources;
 using BrimerelFisher.Foundation.Auditing.FinSSClientLibrary;
@@ -285,7 +284,7 @@ namespace FileConverter
 
                     if (i == aboutId)
                     {
-                        var fAbout = new FormAboutBox(AboutDialogBackground.XCalibur, "File Converter", AboutDialogButtons.OK);
+                        var fAbout = new AboutFileConverter();
 
                         const AuditingLocalMachineRegistryKey LocalMachineApp32Bit = AuditingLocalMachineRegistryKey.App32Bit;
                         const RegistryKeyPermissionCheck LocalMachineReathsPermissions = RegistryKeyPermissionCheck.ReadSubTree;
@@ -1613,6 +1612,8 @@ namespace FileConverter
                 // Overrides the selection PopulateDestFormatComboBox made, restoring the saved
                 // destination type.
                 cmbDestType.SelectedIndex = XConvertUtilityClass.ShowDestinationTypeFromRegistry(cmbDestType.Items.Count);
+                // Shown is raised once, so the study is asked for once per start.
+                ShowDataSetList();
             }
             catch (XConvertException exception)
             {

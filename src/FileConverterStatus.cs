@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using ThermoFisher.Foundation.FConvert;
+using BrimerelFisher.Foundation.FConvert;
 using System.Threading;
 using System.IO;
 using FileConverter.Classes;
@@ -60,7 +60,7 @@ namespace FileConverter
         /// Constructor for the FileConverterStatus form.
         /// </summary>
         /// <param name="convertArrayObject"></param>
-        public FileConverterStatus(ThermoFisher.Foundation.FConvert.FConvertRecord[] convertArrayObject)
+        public FileConverterStatus(BrimerelFisher.Foundation.FConvert.FConvertRecord[] convertArrayObject)
         {
             try
             {

@@ -4,11 +4,12 @@ using System.Security.Principal;
 using System.Text;
 using Microsoft.Win32;
 
-using ThermoFisher.Foundation.Auditing.CFRUtil;
-using ThermoFisher.Foundation.Auditing.CommonUtil;
-using ThermoFisher.Foundation.Auditing.CFRDBResources;
-using ThermoFisher.Foundation.Configuration;
-using ThermoFisher.Foundation.FConvert;
+using BrimerelFisher.Foundation.Auditing.CFRUtil;
+using BrimerelFisher.Foundation.Auditing.CommonUtil;
+using BrimerelFisher.Foundation.Auditing.CFRDBResources;
+using BrimerelFisher.Foundation.Configuration;
+using BrimerelFisher.Foundation.FConvert;
+using static FileConverter.FileConverter;
 
 namespace FileConverter.Classes
 {

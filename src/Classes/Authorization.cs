@@ -1,8 +1,8 @@
 using System;
 using System.Windows.Forms;
 
-using ThermoFisher.Foundation.Configuration;
-using ThermoFisher.Foundation.Auditing.FinSSClientLibrary;
+using BrimerelFisher.Foundation.Configuration;
+using BrimerelFisher.Foundation.Auditing.FinSSClientLibrary;
 
 using FileConverter.Resources;
 using Microsoft.Win32;
