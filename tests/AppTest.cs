@@ -69,13 +69,21 @@ namespace FileConverter.Tests
             return path;
         }
 
+        /// <summary>Saves a folder history and its last folder (the first) as the program does at close.</summary>
+        protected static void SaveHistory(string prefix, params string[] folders)
+        {
+            for (int slot = 0; slot < 25; slot++)
+            {
+                SetUserValue("AppSettings", prefix + slot, slot < folders.Length ? folders[slot] : "");
+            }
+            SetUserValue("AppSettings", prefix + "Last", folders[0]);
+        }
+
         /// <summary>The main window as Program.Main shows it, with Source and Destination as the saved folders.</summary>
         protected FileConverter OpenMainWindow()
         {
-            SetUserValue("AppSettings", "SPath0", Source);
-            SetUserValue("AppSettings", "SPathLast", Source);
-            SetUserValue("AppSettings", "DPath0", Destination);
-            SetUserValue("AppSettings", "DPathLast", Destination);
+            SaveHistory("SPath", Source);
+            SaveHistory("DPath", Destination);
             var form = new FileConverter();
             form.Show();
             Application.DoEvents();

@@ -38,10 +38,8 @@ namespace FileConverter.Tests
         {
             WriteFile(Source, "a.raw", 10);
             WriteFile(Source, "b.cdf", 10);
-            SetUserValue("AppSettings", "SPath0", Source);
-            SetUserValue("AppSettings", "SPathLast", Source);
-            SetUserValue("AppSettings", "DPath0", Destination);
-            SetUserValue("AppSettings", "DPathLast", Destination);
+            SaveHistory("SPath", Source);
+            SaveHistory("DPath", Destination);
             string title = null, sourceFolder = null, destinationFolder = null;
             string[] sourceTypes = null, destinationTypes = null, files = null;
 
