@@ -256,8 +256,8 @@ namespace FileConverter
                 HandleClearStatusBNState();
                 HandleConvertBNState();
                 btnClearStatus.Visible = false;
-                // The audit baseline is taken after all combos are filled, so the first conversion
-                // records only settings changed since load.
+                // The audit baseline is taken after the source and destination folders are filled;
+                // FileConverter_Shown takes it again once it has built the destination types.
                 SetArrWithCurrentValues(ref m_arrOldValueForCFR);
                 newload = false;
             }
@@ -1612,6 +1612,8 @@ namespace FileConverter
                 // Overrides the selection PopulateDestFormatComboBox made, restoring the saved
                 // destination type.
                 cmbDestType.SelectedIndex = XConvertUtilityClass.ShowDestinationTypeFromRegistry(cmbDestType.Items.Count);
+                // The first conversion then records only settings changed since start.
+                SetArrWithCurrentValues(ref m_arrOldValueForCFR);
                 // Shown is raised once, so the study is asked for once per start.
                 ShowDataSetList();
             }
@@ -1766,9 +1768,9 @@ namespace FileConverter
                 // Format the status message to be displayed in the listbox
                 string message = string.Format("{0}{1}{2}{3}{4}{5}{6}{7}{8}",
                                 status, new string(' ', 2),
-                                record.RecordSourcePath,
+                                record.RecordSourcePath + @"\",
                                 record.RecordSourceName, new string(' ', 2), "to", new string(' ', 2), 
-                                record.RecordDestinationPath, record.RecordDestinationName);
+                                record.RecordDestinationPath + @"\", record.RecordDestinationName);
                 AddMessageToStatusList(message);
 
                 if (!string.IsNullOrEmpty(record.RecordError))

@@ -123,8 +123,9 @@ namespace FileConverter.Tests
         }
 
         /// <summary>
-        /// Runs the action; each modal dialog that it opens is handed to answer (which closes it
-        /// when it returns false). Returns the text of each message box or the title of each dialog.
+        /// Runs the action; each message box that it opens is closed, each other modal dialog is
+        /// handed to answer on every tick and closed when that returns false. Returns the text of
+        /// each message box and the title of each dialog.
         /// </summary>
         protected static List<string> WithDialogs(Action action, Func<Form, bool> answer = null)
         {
@@ -135,12 +136,12 @@ namespace FileConverter.Tests
             {
                 foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
                 {
+                    FieldInfo text = dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
                     if (handled.Add(dialog))
                     {
-                        FieldInfo text = dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
                         seen.Add(text != null ? (string)text.GetValue(dialog) : dialog.Text);
                     }
-                    if (answer == null || !answer(dialog))
+                    if (text != null || answer == null || !answer(dialog))
                     {
                         dialog.Close();
                     }
