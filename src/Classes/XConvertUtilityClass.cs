@@ -20,14 +20,6 @@ namespace FileConverter.Classes
         private const string XCONVERT_REG_KEY_DATASET_NAME = "DataSetName";
 
         /// <summary>
-        /// The file that LogErrors appends to.
-        /// </summary>
-        public static string LogFilePath
-        {
-            get { return Path.Combine(Path.GetTempPath(), "FileConverter.log"); }
-        }
-
-        /// <summary>
         /// The study chosen last in the study dialog; empty when none was.
         /// </summary>
         public static string NewGetNewDataSetName
@@ -36,12 +28,13 @@ namespace FileConverter.Classes
         }
 
         /// <summary>
-        /// Appends a line naming the file, the method and the stack trace to the error log.
+        /// Appends a line naming the file, the method and the stack trace to FileConverter.log in
+        /// the temporary folder.
         /// </summary>
         public static void LogErrors(string fileName, string methodName, string stackTrace)
         {
             string line = string.Join("\t", DateTime.Now.ToString(CultureInfo.InvariantCulture), fileName, methodName, stackTrace);
-            File.AppendAllText(LogFilePath, line + Environment.NewLine);
+            File.AppendAllText(Path.Combine(Path.GetTempPath(), "FileConverter.log"), line + Environment.NewLine);
         }
 
         /// <summary>
