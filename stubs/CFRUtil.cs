@@ -31,7 +31,7 @@ namespace BrimerelFisher.Foundation.Auditing.CFRUtil
         /// <summary>True when the audit folder setting names an existing folder.</summary>
         public bool IsConfigured()
         {
-            return Directory.Exists(AuditFolder);
+            return ConfiguredFolder != null;
         }
 
         public void LogSystemEvent(DBEventCollection eventCollection)
@@ -81,37 +81,42 @@ namespace BrimerelFisher.Foundation.Auditing.CFRUtil
 
         public void AddDataSetName(string dataSetName)
         {
-            if (IsConfigured())
+            string folder = ConfiguredFolder;
+            if (folder != null)
             {
-                File.AppendAllLines(Path.Combine(AuditFolder, StudiesFile), new[] { dataSetName });
+                File.AppendAllLines(Path.Combine(folder, StudiesFile), new[] { dataSetName });
             }
         }
 
         /// <summary>Puts the stored study names in list[0] as object[] and their number in count.</summary>
         public void GetDBDataSetNames(ref long count, ref BrimerelXcaliburList list)
         {
-            string studies = IsConfigured() ? Path.Combine(AuditFolder, StudiesFile) : null;
+            string folder = ConfiguredFolder;
+            string studies = folder != null ? Path.Combine(folder, StudiesFile) : null;
             object[] names = studies != null && File.Exists(studies) ? File.ReadAllLines(studies) : new object[0];
             list[0] = names;
             count = names.Length;
         }
 
-        private static string AuditFolder
+        /// <summary>The audit folder when the setting names an existing one, else null.</summary>
+        private static string ConfiguredFolder
         {
             get
             {
                 using (RegistryKey key = PlatformRegistry.GetCurrentUserRegistryKey(AuditingCurrentUserRegistryKey.BaseK, RegistryKeyPermissionCheck.ReadSubTree))
                 {
-                    return key.GetValue(AuditFolderValue) as string;
+                    string folder = key.GetValue(AuditFolderValue) as string;
+                    return Directory.Exists(folder) ? folder : null;
                 }
             }
         }
 
         private void Write<T>(string fileName, List<T> pending) where T : DBRecord
         {
-            if (pending.Count > 0 && IsConfigured())
+            string folder = pending.Count > 0 ? ConfiguredFolder : null;
+            if (folder != null)
             {
-                File.AppendAllLines(Path.Combine(AuditFolder, fileName), pending.Select(record => record.Line));
+                File.AppendAllLines(Path.Combine(folder, fileName), pending.Select(record => record.Line));
             }
             pending.Clear();
         }
