@@ -220,6 +220,11 @@ namespace FileConverter
                     keyPathRead.SetValue(XCONVERT_REG_KEY_MAXHISTLIST, MAXHITLIST);
                     m_nMaxHist = MAXHITLIST;
                 }
+
+                if (keyPathRead != null)
+                {
+                    keyPathRead.Close();
+                }
                 impersonationContext.Undo();
 
                 // The format table is read after Undo, under the thread's original identity.
@@ -296,6 +301,7 @@ namespace FileConverter
                             // version or build date rather than failing.
                             fAbout.Version = (string)keyPathRead.GetValue(BuildVersionInRegistry);
                             fAbout.BuildData = (string)keyPathRead.GetValue(ReleaseDataInRegistry);
+                            keyPathRead.Close();
                         }
                         fAbout.ShowDialog();
                     }
@@ -397,6 +403,11 @@ namespace FileConverter
                     }
                 }
 
+                if (keyPathRead != null)
+                {
+                    keyPathRead.Close();
+                }
+
                 // Selects the folder saved as last used. If it is not in the history, nothing is
                 // selected; the fallback in InitializeSourceGroup applies only when the list is
                 // completely empty.
@@ -469,7 +480,7 @@ namespace FileConverter
         private void btnBrowseSource_Click(object sender, EventArgs e)
         {
             folderBrowserDialog1.ShowNewFolderButton = false;
-            if (cmbCBSourceFolder.SelectedIndex > 0)
+            if (cmbCBSourceFolder.SelectedIndex > -1)
             {
                 folderBrowserDialog1.SelectedPath = cmbCBSourceFolder.SelectedItem.ToString();
             }
@@ -784,6 +795,11 @@ namespace FileConverter
                     }
                 }
 
+                if (keyPathRead != null)
+                {
+                    keyPathRead.Close();
+                }
+
                 int index = cmbDestFolder.FindStringExact(XConvertUtilityClass.LastDestinationPath());
 
                 if (index > -1)
@@ -860,7 +876,7 @@ namespace FileConverter
             try
             {
                 folderBrowserDialog1.ShowNewFolderButton = false;
-                if (cmbDestFolder.SelectedIndex > 0)
+                if (cmbDestFolder.SelectedIndex > -1)
                 {
                     folderBrowserDialog1.SelectedPath = cmbDestFolder.SelectedItem.ToString();
                 }
@@ -1450,7 +1466,7 @@ namespace FileConverter
                             if (nActualPos == nPosition) // Compare the actual position with the selected position
                             {
                                 FConvertRecordArray[index] = null;
-                                lstBoxJobs.Items.Remove(lstBoxJobs.SelectedItem);
+                                lstBoxJobs.Items.RemoveAt(lstBoxJobs.SelectedIndex);
                                 count++;
                                 break;
                             }
@@ -1858,8 +1874,8 @@ namespace FileConverter
                         m_arrOldValueForCFR[index] = newSTT_UI;
                     }
                 }
-                XcaliburConvert.ObjCfrUtility.AddHistoryRecords(objColl, objColl.Count);
             }
+            XcaliburConvert.ObjCfrUtility.AddHistoryRecords(objColl, objColl.Count);
         }
 
         //---------------------------------------------------------------------

@@ -118,15 +118,13 @@ namespace FileConverter
                 m_bAbortConversion = true;
                 btnConversionCancel.Enabled = false;
                 // The dialog is hidden straight away so the user sees the cancel at once, before
-                // the thread is stopped and the form closed.
+                // the thread stops and the form closes.
                 this.Hide();
 
-                // The short sleep gives the worker a chance to see the flag before the thread is
-                // aborted.
+                // The worker finishes the file it is converting, sees the flag and stops.
                 if (m_pConversionThread.IsAlive)
                 {
-                    Thread.Sleep(10);
-                    m_pConversionThread.Abort();
+                    m_pConversionThread.Join();
                 }
                 Close();
             }
@@ -256,21 +254,20 @@ namespace FileConverter
                 return;
             }
 
-            // The label reads m_source and m_dest as they are when this runs on the UI thread, not
-            // the arguments, so a later file's paths may already be there. Paths over MAXLENGHT
-            // (70) characters are cut to the file name alone, so a long folder path is never
-            // shown.
-            if (m_source.Length > MAXLENGHT)
+            // The labels show the paths passed in, those of the file the call was made for. Paths
+            // over MAXLENGHT (70) characters are cut to the file name alone, so a long folder path
+            // is never shown.
+            if (source.Length > MAXLENGHT)
             {
-                m_source = Path.GetFileName(m_source);
+                source = Path.GetFileName(source);
             }
-            lblStatusFrom.Text = System.Convert.ToString("Converting ", CultureInfo.CurrentCulture) + m_source + System.Convert.ToString(" File ", CultureInfo.CurrentCulture);
+            lblStatusFrom.Text = System.Convert.ToString("Converting ", CultureInfo.CurrentCulture) + source + System.Convert.ToString(" File ", CultureInfo.CurrentCulture);
 
-            if (m_dest.Length > MAXLENGHT)
+            if (destination.Length > MAXLENGHT)
             {
-                m_dest = Path.GetFileName(m_dest);
+                destination = Path.GetFileName(destination);
             }
-            lblStatusTo.Text = System.Convert.ToString("To ", CultureInfo.CurrentCulture) + m_dest;
+            lblStatusTo.Text = System.Convert.ToString("To ", CultureInfo.CurrentCulture) + destination;
 
             lblStatusFrom.Refresh();
             lblStatusTo.Refresh();

@@ -193,6 +193,8 @@ namespace FileConverter
                             MessageBoxDefaultButton.Button1);
                     }
                 }
+
+                formNewComment.Dispose();
             }
             catch (XConvertException ex)
             {
@@ -302,7 +304,7 @@ namespace FileConverter
             try
             {
                 // An entry must be selected. The name written is datasetName, which changes only
-                // through the DataSetName setter, a click on the list, New and load.
+                // through the DataSetName setter, a selection in the list, New and load.
                 if (this.lstDataSet.SelectedIndex > -1)
                 {
                     // Impersonate(IntPtr.Zero) reverts the thread to the process identity while
@@ -383,8 +385,8 @@ namespace FileConverter
         /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
         private void lstDataSet_Click(object sender, EventArgs e)
         {
-            // Keeps datasetName in step with the clicked entry. A click that leaves no entry
-            // selected keeps the previous name.
+            // Keeps datasetName in step with the entry selected by mouse or keyboard. A change
+            // that leaves no entry selected keeps the previous name.
             if (null != this.lstDataSet.Items && this.lstDataSet.Items.Count > 0 && this.lstDataSet.SelectedItem != null)
             {
                 this.datasetName = this.lstDataSet.SelectedItem.ToString();
@@ -438,7 +440,7 @@ namespace FileConverter
             this.lstDataSet.FormattingEnabled = true;
             resources.ApplyResources(this.lstDataSet, "lstDataSet");
             this.lstDataSet.Name = "lstDataSet";
-            this.lstDataSet.Click += new EventHandler(this.lstDataSet_Click);
+            this.lstDataSet.SelectedIndexChanged += new EventHandler(this.lstDataSet_Click);
             //
             // btnStudyNameSelectorOk
             //

@@ -26,7 +26,7 @@ namespace BrimerelFisher.Foundation.Auditing.CFRUtil
 
         private readonly List<DBEventRecord> events = new List<DBEventRecord>();
         private readonly List<DBFileTrackingRecord> fileTracking = new List<DBFileTrackingRecord>();
-        private List<DBHistoryRecord> history = new List<DBHistoryRecord>();
+        private readonly List<DBHistoryRecord> history = new List<DBHistoryRecord>();
 
         /// <summary>True when the audit folder setting names an existing folder.</summary>
         public bool IsConfigured()
@@ -54,10 +54,10 @@ namespace BrimerelFisher.Foundation.Auditing.CFRUtil
             Write("filetracking.log", fileTracking);
         }
 
-        /// <summary>Makes the first count records of the collection the pending history.</summary>
+        /// <summary>Adds the first count records of the collection to the pending history.</summary>
         public void AddHistoryRecords(DBHistoryCollection historyCollection, int count)
         {
-            history = historyCollection.Take(count).ToList();
+            history.AddRange(historyCollection.Take(count));
         }
 
         /// <summary>Writes the pending history records as changes made for the named file.</summary>

@@ -51,7 +51,7 @@ namespace FileConverter.Tests
         }
 
         [Fact]
-        public void TheStudyDialogListsStoredStudiesWithTheLastChosenFirst()
+        public void TheStudyDialogListsStoredStudiesWithTheLastChosenFirstAndTakesTheOneMovedTo()
         {
             File.WriteAllLines(Path.Combine(audit, "studies.txt"), new[] { "Alpha", "Beta" });
             SetUserValue("AppSettings", "DataSetName", "Beta");
@@ -63,13 +63,16 @@ namespace FileConverter.Tests
             {
                 listed = Studies(dialog).Items.Cast<string>().ToArray();
                 selected = Studies(dialog).SelectedItem;
+                // The arrow key moves the selection without a click.
+                Studies(dialog).SelectedIndex = 1;
                 Click(dialog, "btnOk_Click");
                 return true;
             });
 
             Assert.Equal(new[] { "Beta", "Alpha" }, listed);
             Assert.Equal("Beta", selected);
-            Assert.Equal("File Converter - Study: Beta", form.Text);
+            Assert.Equal("File Converter - Study: Alpha", form.Text);
+            Assert.Equal("Alpha", GetUserValue("AppSettings", "DataSetName"));
         }
 
         [Fact]

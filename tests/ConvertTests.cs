@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using BrimerelFisher.Foundation.FConvert;
 using Xunit;
@@ -56,21 +57,24 @@ namespace FileConverter.Tests
         }
 
         [Fact]
-        public void CancelStopsBetweenFilesAndLeavesTheRestQueued()
+        public void CancelDuringAFileLetsItFinishAndLeavesTheRestQueued()
         {
-            FileConverter form = QueueAll("a.raw", "b.raw", "c.raw");
-            FConvertRecord first = Get<FConvertRecord[]>(form, "FConvertRecordArray")[1];
+            WriteFile(Source, "a.raw", 256 << 20);
+            FileConverter form = QueueAll("b.raw", "c.raw");
+            string converting = Path.Combine(Destination, "a.cdf");
 
             WithDialogs(() => Click(form, "btnConvert_Click"), dialog =>
             {
-                if (first.RecordStatus != ConversionStatus.NOT_YET_PROCESSED && Get<Button>(dialog, "btnConversionCancel").Enabled)
+                if (Get<Button>(dialog, "btnConversionCancel").Enabled)
                 {
+                    SpinWait.SpinUntil(() => File.Exists(converting));
                     Click(dialog, "btnCancel_Click");
                 }
                 return true;
             });
 
-            Assert.True(File.Exists(Path.Combine(Destination, "a.cdf")));
+            Assert.Equal(256 << 20, new FileInfo(converting).Length);
+            Assert.StartsWith("Converted  " + Source + @"\a.raw", Items(form, "lstBoxStatus")[0]);
             Assert.False(File.Exists(Path.Combine(Destination, "c.cdf")));
             Assert.Equal(new[] { "b.raw", "c.raw" }, Items(form, "lstBoxJobs").Select(row => row.Substring(Source.Length + 1, 5)));
             Assert.Equal(2, Get<FConvertRecord[]>(form, "FConvertRecordArray").Count(record => record != null));

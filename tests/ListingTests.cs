@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -33,6 +34,16 @@ namespace FileConverter.Tests
             }
         }
 
+        /// <summary>Clicks a Browse button and picks the folder in the folder dialog that it opens.</summary>
+        private static List<string> Browse(FileConverter form, string handler, string folder)
+        {
+            return WithDialogs(() => Click(form, handler), dialog =>
+            {
+                Get<FolderBrowserDialog>(form, "folderBrowserDialog1").SelectedPath = folder;
+                return false;
+            });
+        }
+
         private static void ChooseSourceType(FileConverter form, int index)
         {
             Get<ComboBox>(form, "cmbCBSourceType").SelectedIndex = index;
@@ -46,9 +57,8 @@ namespace FileConverter.Tests
             string file = WriteFile(other, "x.raw", 2049);
             WriteFile(other, "y.cdf", 1);
             FileConverter form = OpenMainWindow();
-            Get<FolderBrowserDialog>(form, "folderBrowserDialog1").SelectedPath = other;
 
-            WithDialogs(() => Click(form, "btnBrowseSource_Click"));
+            Browse(form, "btnBrowseSource_Click", other);
 
             Assert.Equal(other, Get<ComboBox>(form, "cmbCBSourceFolder").Text);
             Assert.Equal(new[] { "x.raw" }, Column(form, 0));
@@ -106,9 +116,8 @@ namespace FileConverter.Tests
         public void AnUnreadableFolderGivesAccessDenied()
         {
             FileConverter form = OpenMainWindow();
-            Get<FolderBrowserDialog>(form, "folderBrowserDialog1").SelectedPath = "/proc/1/map_files";
 
-            var messages = WithDialogs(() => Click(form, "btnBrowseSource_Click"));
+            var messages = Browse(form, "btnBrowseSource_Click", "/proc/1/map_files");
 
             Assert.Contains("/proc/1/map_files is not accessible." + Environment.NewLine + "Access is denied.", messages);
         }
@@ -228,9 +237,8 @@ namespace FileConverter.Tests
                 destinations.Items.Add(Path.Combine(Root, "d" + i));
             }
             string chosen = Directory.CreateDirectory(Path.Combine(Root, "chosen")).FullName;
-            Get<FolderBrowserDialog>(form, "folderBrowserDialog1").SelectedPath = chosen;
 
-            WithDialogs(() => Click(form, "btnDestBrowseFolder_Click"));
+            Browse(form, "btnDestBrowseFolder_Click", chosen);
 
             Assert.Equal(25, destinations.Items.Count);
             Assert.DoesNotContain(Destination, destinations.Items.Cast<string>());

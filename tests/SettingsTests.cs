@@ -132,7 +132,7 @@ namespace FileConverter.Tests
             SetUserValue("FConvertGUI", "Forbidden Ids", "1555");
             var authorization = new Authorization();
             Assert.False(authorization.OperationAllowed(1555, false, ref key, new SecurityCheck(), "Run", ""));
-            Assert.True(authorization.OperationAllowed(1555, false, ref key, null, "Run", ""));
+            Assert.False(authorization.OperationAllowed(1555, false, ref key, null, "Run", ""));
 
             Assert.True(Auditing.IsSourceRemote(@"\\server\share", "XCALIBUR_RAW"));
             Assert.False(Auditing.IsDestinationRemote(@"\\server\share", "BACs"));
@@ -161,7 +161,7 @@ namespace FileConverter.Tests
             SecurityCheck none = null;
             Assert.True(authorization.IsTheControlForbidden(ConvertId, ref none));
             Assert.True(authorization.IsTheControlHidden(ConvertId, ref none));
-            Assert.True(authorization.IdCheckForUser(ConvertId, true, ref none, "Authorize Convert", ""));
+            Assert.False(authorization.IdCheckForUser(ConvertId, true, ref none, "Authorize Convert", ""));
 
             Assert.Equal(-1, XConvertUtilityClass.ShowDestinationTypeFromRegistry(0));
             XConvertUtilityClass.SetLastSourceDestinationType(0, 5);

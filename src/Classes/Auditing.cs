@@ -67,11 +67,14 @@ namespace FileConverter.Classes
                 //Check that the registry key exists and set the data folder in the registry.
                 if (regKeyData != null)
                 {
-                    // DataFolders is written here and again in SetXcaliburDataPath with the same
-                    // root plus "\Data" when the root path is found.
+                    // When the root path is found, DataFolders is written here and again in
+                    // SetXcaliburDataPath with the same root plus "\Data".
                     string xcaliburRootPath = string.Empty;
-                    GetXcaliburPath(ref xcaliburRootPath);
-                    regKeyData.SetValue(@"DataFolders", xcaliburRootPath + @"\Data");
+                    if (GetXcaliburPath(ref xcaliburRootPath))
+                    {
+                        regKeyData.SetValue(@"DataFolders", xcaliburRootPath + @"\Data");
+                    }
+                    regKeyData.Close();
                 }
 
                 string xcaliburPath = string.Empty;
@@ -79,8 +82,8 @@ namespace FileConverter.Classes
                 //Get the Xcalibur installation path.
                 if (!GetXcaliburPath(ref xcaliburPath))
                 {
-                    // Returns false only when the platform core program path is null or empty. The
-                    // ref path is left unchanged in that case.
+                    // Returns false when the platform core program path is null or empty. The ref
+                    // path is left unchanged in that case.
                     return false;
                 }
 
@@ -93,10 +96,9 @@ namespace FileConverter.Classes
             catch (XConvertException exceptionFileConverter)
             {
                 XConvertUtilityClass.LogErrors("FileConverter.cs", "GetXcaliburDataPath", exceptionFileConverter.StackTrace);
+                return false;
             }
 
-            // Also reached after a logged XConvertException, so true does not show that the
-            // registry value was written.
             return true;
         }
         
@@ -145,15 +147,20 @@ namespace FileConverter.Classes
                 if (regKeyData != null)
                 {
                     regKeyData.SetValue(@"DataFolders", path);
+                    regKeyData.Close();
+                }
+                else
+                {
+                    return false;
                 }
             }
             catch (XConvertException exceptionFileConverter)
             {
                 XConvertUtilityClass.LogErrors("FileConverter.cs", "SetXcaliburDataPath", exceptionFileConverter.StackTrace);
+                return false;
             }
 
-            // Returns true for any non-empty path, including when the registry key could not be
-            // opened.
+            // Returns true once the data folder is stored.
             return true;
         }
 
@@ -262,8 +269,8 @@ namespace FileConverter.Classes
         /// <returns>return true if log event is successful.</returns>
         private static bool DoLogEvent(string sEvent, string sUserResponse, string sComments)
         {
-            // flag ends true even when there is no CFR utility object or its logging failed. It
-            // stays false only if building the event record throws.
+            // flag ends true when the event is logged or there is no CFR utility object. It stays
+            // false if building, logging or committing the event record throws.
             bool flag = false;
 
             try
@@ -314,6 +321,7 @@ namespace FileConverter.Classes
                 catch (XConvertException exceptionFileConverter)
                 {
                     XConvertUtilityClass.LogErrors("FileConverter.cs", "DoLogEvent", exceptionFileConverter.StackTrace);
+                    return flag;
                 }
 
                 //Make the value true.

@@ -140,7 +140,7 @@ namespace FileConverter.Classes
         {
             try
             {
-                // Without a SecurityCheck object, the operation counts as allowed.
+                // Without a SecurityCheck object, the operation counts as refused.
                 if (isInstanceMethod && (secCheck != null))
                 {
                     return secCheck.IsAllowed((uint)id, 0, eventType, comment, showWarning);
@@ -151,8 +151,8 @@ namespace FileConverter.Classes
                 XConvertUtilityClass.LogErrors("Authorization.cs", "IdCheckForUser", exceptionFileConverter.StackTrace);
             }
 
-            // Also reached after a logged XConvertException, so a failed check returns true.
-            return true;
+            // Also reached after a logged XConvertException, so a failed check refuses.
+            return false;
         }
 
         /// <summary>
