@@ -47,7 +47,7 @@ namespace FileConverter
         /// <summary>
         /// Build date from the registry, shown when set.
         /// </summary>
-        public string BuildData { get; set; }
+        public string BuildDate { get; set; }
 
         /// <summary>
         /// constructor of AboutFileConverter class.
@@ -124,9 +124,9 @@ namespace FileConverter
                 {
                     lblFConvert.Text += Environment.NewLine + "Build " + Version;
                 }
-                if (!string.IsNullOrEmpty(BuildData))
+                if (!string.IsNullOrEmpty(BuildDate))
                 {
-                    lblFConvert.Text += Environment.NewLine + BuildData;
+                    lblFConvert.Text += Environment.NewLine + BuildDate;
                 }
                 lblCopyRight.Text = Resources.CommonResourceFile.lblCopyRight;
                 btnOK.Text = Resources.CommonResourceFile.btnOK;

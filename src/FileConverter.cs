@@ -27,7 +27,7 @@ namespace FileConverter
     {
         #region Variable declaration
 
-        private const string ReleaseDataInRegistry = "ReleaseDateStr";
+        private const string ReleaseDateInRegistry = "ReleaseDateStr";
         private const string BuildVersionInRegistry = "Build Version";
 
         /// <summary>
@@ -168,7 +168,7 @@ namespace FileConverter
         #endregion
 
         //---------------------------------------------------------------------
-        // Construtcor : FileConverter
+        // Constructor : FileConverter
         //---------------------------------------------------------------------
 
         public FileConverter()
@@ -292,15 +292,15 @@ namespace FileConverter
                         var fAbout = new AboutFileConverter();
 
                         const AuditingLocalMachineRegistryKey LocalMachineApp32Bit = AuditingLocalMachineRegistryKey.App32Bit;
-                        const RegistryKeyPermissionCheck LocalMachineReathsPermissions = RegistryKeyPermissionCheck.ReadSubTree;
+                        const RegistryKeyPermissionCheck LocalMachineReadPermissions = RegistryKeyPermissionCheck.ReadSubTree;
 
-                        RegistryKey keyPathRead = PlatformRegistry.GetLocalMachineRegistryKey(LocalMachineApp32Bit, LocalMachineReathsPermissions);
+                        RegistryKey keyPathRead = PlatformRegistry.GetLocalMachineRegistryKey(LocalMachineApp32Bit, LocalMachineReadPermissions);
                         if (keyPathRead != null)
                         {
                             // A missing registry value casts to null, so the About box shows no
                             // version or build date rather than failing.
                             fAbout.Version = (string)keyPathRead.GetValue(BuildVersionInRegistry);
-                            fAbout.BuildData = (string)keyPathRead.GetValue(ReleaseDataInRegistry);
+                            fAbout.BuildDate = (string)keyPathRead.GetValue(ReleaseDateInRegistry);
                             keyPathRead.Close();
                         }
                         fAbout.ShowDialog();
@@ -600,7 +600,7 @@ namespace FileConverter
                     var directoryInfo = objInfo.GetDirectories("*." + strExt);
                     foreach (DirectoryInfo file in directoryInfo)
                     {
-                        var item1 = new ListViewItem(file.Name, 1);
+                        var item = new ListViewItem(file.Name, 1);
 
                         // The cache key is the type name System.IO.DirectoryInfo, so every folder
                         // shares the icon fetched for the first one.
@@ -609,10 +609,10 @@ namespace FileConverter
                             imgListIcon.Images.Add(file.GetType().ToString(), GetFolderIcon(file.FullName));
                         }
 
-                        item1.ImageKey = file.GetType().ToString();
-                        LstSourceFolderFiles.Items.Add(item1);
+                        item.ImageKey = file.GetType().ToString();
+                        LstSourceFolderFiles.Items.Add(item);
                         string type = FConvertClass.FConvertGetFileFormatName(SrcFormat).ToString();
-                        item1.SubItems.Add(type);
+                        item.SubItems.Add(type);
 
                         long iFolderSize = 0;
 
@@ -624,8 +624,8 @@ namespace FileConverter
                         // Example: files of 1000 and 1500 bytes give 2500 / 1024 = 2.44, shown as
                         // 3 KB.
                         Double dSize = Convert.ToDouble(iFolderSize) / Convert.ToDouble(KILOBYTE);
-                        item1.SubItems.Add(Convert.ToString(Math.Ceiling(dSize), CultureInfo.CurrentCulture) + CommonResourceFile.KiloBytes);
-                        item1.SubItems.Add(Convert.ToString(file.CreationTime, CultureInfo.CurrentCulture));
+                        item.SubItems.Add(Convert.ToString(Math.Ceiling(dSize), CultureInfo.CurrentCulture) + CommonResourceFile.KiloBytes);
+                        item.SubItems.Add(Convert.ToString(file.CreationTime, CultureInfo.CurrentCulture));
                     }
                 }
 
@@ -636,33 +636,33 @@ namespace FileConverter
                         // A file is listed only if it has none of these attributes. Read-only or
                         // archive files pass; hidden, system, temporary or compressed ones are
                         // skipped.
-                        var accetableAttributeMask = FileAttributes.Hidden | FileAttributes.System
+                        var excludedAttributeMask = FileAttributes.Hidden | FileAttributes.System
                                                      | FileAttributes.Temporary | FileAttributes.Compressed;
 
-                        foreach (FileInfo file1 in objInfo.GetFiles("*." + strExt))
+                        foreach (FileInfo file in objInfo.GetFiles("*." + strExt))
                         {
-                            bool isValidFile = ((int)file1.Attributes & (int)accetableAttributeMask) <= 0;
+                            bool isValidFile = ((int)file.Attributes & (int)excludedAttributeMask) <= 0;
 
                             if (isValidFile)
                             {
-                                var item1 = new ListViewItem(file1.Name, 1);
+                                var item = new ListViewItem(file.Name, 1);
 
                                 // Icons are cached per extension, so all files with one extension
                                 // show the icon of the first file seen.
-                                if (!imgListIcon.Images.ContainsKey(file1.Extension))
+                                if (!imgListIcon.Images.ContainsKey(file.Extension))
                                 {
-                                    imgListIcon.Images.Add(file1.Extension, GetIcon(file1.FullName));
+                                    imgListIcon.Images.Add(file.Extension, GetIcon(file.FullName));
                                 }
 
-                                item1.ImageKey = file1.Extension;
-                                LstSourceFolderFiles.Items.Add(item1);
+                                item.ImageKey = file.Extension;
+                                LstSourceFolderFiles.Items.Add(item);
 
-                                item1.SubItems.Add(GetTypeName(file1.FullName));
+                                item.SubItems.Add(GetTypeName(file.FullName));
                                 // Sizes round up. 1 byte shows as 1 KB, 2049 bytes (2.0009) as 3
                                 // KB, and only an empty file as 0 KB.
-                                Double fileSizeInKB = Convert.ToDouble(file1.Length) / Convert.ToDouble(KILOBYTE);
-                                item1.SubItems.Add(Convert.ToString(Math.Ceiling(fileSizeInKB), CultureInfo.CurrentCulture) + CommonResourceFile.KiloBytes);
-                                item1.SubItems.Add(Convert.ToString(file1.LastWriteTime, CultureInfo.CurrentCulture));
+                                Double fileSizeInKB = Convert.ToDouble(file.Length) / Convert.ToDouble(KILOBYTE);
+                                item.SubItems.Add(Convert.ToString(Math.Ceiling(fileSizeInKB), CultureInfo.CurrentCulture) + CommonResourceFile.KiloBytes);
+                                item.SubItems.Add(Convert.ToString(file.LastWriteTime, CultureInfo.CurrentCulture));
                             }
                         }
                     }
@@ -816,27 +816,27 @@ namespace FileConverter
         //---------------------------------------------------------------------
         // Function : PopulateDestFormatComboBox
         //---------------------------------------------------------------------
-        private void PopulateDestFormatComboBox(ConvertFileFormat ParameterSourceFormat)
+        private void PopulateDestFormatComboBox(ConvertFileFormat sourceFormat)
         {
             try
             {
                 List<FConvertFileFormatInfo> destFormat = new List<FConvertFileFormatInfo>();
-                var srcToDestFormatComparision = new ConvertFileFormat[m_nNumFormats];
+                var srcToDestFormats = new ConvertFileFormat[m_nNumFormats];
 
                 // On failure the destination combo keeps its previous list and selection.
-                if (FConvertClass.FConvertGetDestinationFormat(ParameterSourceFormat, srcToDestFormatComparision, m_nNumFormats) != FCONVERT_SUCCESS)
+                if (FConvertClass.FConvertGetDestinationFormat(sourceFormat, srcToDestFormats, m_nNumFormats) != FCONVERT_SUCCESS)
                 {
                     return;
                 }
 
-                // srcToDestFormatComparision has m_nNumFormats slots. Indexing it up to
+                // srcToDestFormats has m_nNumFormats slots. Indexing it up to
                 // m_arrayFileFormats.Length relies on the two counts being equal.
                 for (int nPos = 0; nPos < m_arrayFileFormats.Length; nPos++)
                 {
-                    ConvertFileFormat tempFormat = srcToDestFormatComparision[nPos];
+                    ConvertFileFormat tempFormat = srcToDestFormats[nPos];
                     // The source format itself is never offered as a destination. Each reported
                     // format is matched to its info record for display.
-                    if (tempFormat != ParameterSourceFormat)
+                    if (tempFormat != sourceFormat)
                     {
                         for (int tempPos = 0; tempPos < m_arrayFileFormats.Length; tempPos++)
                         {

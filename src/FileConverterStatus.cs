@@ -16,7 +16,7 @@ namespace FileConverter
     public partial class FileConverterStatus : Form
     {
         #region DefinitionSection
-        private const int MAXLENGHT=70;
+        private const int MAXLENGTH=70;
         #endregion
         #region VariableSection
 
@@ -54,7 +54,7 @@ namespace FileConverter
         }
         System.Text.StringBuilder resultString = new System.Text.StringBuilder();     
         #endregion
-        #region PulicMethodSection
+        #region PublicMethodSection
 
         /// <summary>
         /// Constructor for the FileConverterStatus form.
@@ -166,7 +166,7 @@ namespace FileConverter
                 prgsBar.Step = 1;
 
                 //Initiate a new thread to do our file conversion  
-                m_pConversionThread = new Thread(DoFileConversion1);
+                m_pConversionThread = new Thread(DoFileConversion);
                 m_pConversionThread.Start();
             }
             catch (XConvertException ex)
@@ -180,7 +180,7 @@ namespace FileConverter
         /// Uses a new thread to do the conversion code thus enabling the 
         /// progress bar to be able to continously update itself.
         /// </summary>
-        private void DoFileConversion1()
+        private void DoFileConversion()
         {
             //Cycle through the list and check to see if the AbortConversion 
             //property is set to false
@@ -255,15 +255,15 @@ namespace FileConverter
             }
 
             // The labels show the paths passed in, those of the file the call was made for. Paths
-            // over MAXLENGHT (70) characters are cut to the file name alone, so a long folder path
+            // over MAXLENGTH (70) characters are cut to the file name alone, so a long folder path
             // is never shown.
-            if (source.Length > MAXLENGHT)
+            if (source.Length > MAXLENGTH)
             {
                 source = Path.GetFileName(source);
             }
             lblStatusFrom.Text = System.Convert.ToString("Converting ", CultureInfo.CurrentCulture) + source + System.Convert.ToString(" File ", CultureInfo.CurrentCulture);
 
-            if (destination.Length > MAXLENGHT)
+            if (destination.Length > MAXLENGTH)
             {
                 destination = Path.GetFileName(destination);
             }
@@ -272,22 +272,22 @@ namespace FileConverter
             lblStatusFrom.Refresh();
             lblStatusTo.Refresh();
         }
-        private delegate void SetProgressBarDelegate(int arrSize1);
-        private void SetProgressBar(int maximumValue1)
+        private delegate void SetProgressBarDelegate(int maximum);
+        private void SetProgressBar(int maximum)
         {
             // Calls from the conversion thread are queued to the UI thread with BeginInvoke, so
             // the worker never waits for the bar to redraw.
             if (this.InvokeRequired)
             {
                 SetProgressBarDelegate dlg = new SetProgressBarDelegate(SetProgressBar);
-                this.BeginInvoke(dlg, maximumValue1);
+                this.BeginInvoke(dlg, maximum);
                 return;
             }
             // Value starts at 1 and moves by one per finished file until it equals the count of
             // non-null records, and then the dialog closes. With 3 records it goes 1 to 2, then 2
             // to 3, and the third call sees 3 equal to 3 and closes. The last file therefore
             // closes the dialog rather than filling the bar.
-            if (prgsBar.Value != maximumValue1)
+            if (prgsBar.Value != maximum)
             {
                 prgsBar.Value += 1;
                 prgsBar.Refresh();

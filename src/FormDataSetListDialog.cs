@@ -203,11 +203,11 @@ namespace FileConverter
         }
 
         /// <summary>
-        /// Handles the Load event of the frmDatasetListDialog control.
+        /// Handles the Load event of the FormDataSetListDialog control.
         /// </summary>
         /// <param name="sender">The source of the event.</param>
         /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
-        private void frmDatasetListDialog_Load(object sender, EventArgs e)
+        private void FormDataSetListDialog_Load(object sender, EventArgs e)
         {
             // HideNewButton is applied at load, so it replaces any visibility set earlier through
             // SetNewButton.
@@ -263,7 +263,7 @@ namespace FileConverter
             }
             catch (XConvertException ex)
             {
-                XConvertUtilityClass.LogErrors("FormDataSetListDialog.cs", "frmDatasetListDialog_Load", ex.StackTrace);
+                XConvertUtilityClass.LogErrors("FormDataSetListDialog.cs", "FormDataSetListDialog_Load", ex.StackTrace);
             }
         }
 
@@ -379,11 +379,11 @@ namespace FileConverter
         }
 
         /// <summary>
-        /// Handles the Click event of the lstDataSet control.
+        /// Handles the SelectedIndexChanged event of the lstDataSet control.
         /// </summary>
         /// <param name="sender">The source of the event.</param>
         /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
-        private void lstDataSet_Click(object sender, EventArgs e)
+        private void lstDataSet_SelectedIndexChanged(object sender, EventArgs e)
         {
             // Keeps datasetName in step with the entry selected by mouse or keyboard. A change
             // that leaves no entry selected keeps the previous name.
@@ -440,7 +440,7 @@ namespace FileConverter
             this.lstDataSet.FormattingEnabled = true;
             resources.ApplyResources(this.lstDataSet, "lstDataSet");
             this.lstDataSet.Name = "lstDataSet";
-            this.lstDataSet.SelectedIndexChanged += new EventHandler(this.lstDataSet_Click);
+            this.lstDataSet.SelectedIndexChanged += new EventHandler(this.lstDataSet_SelectedIndexChanged);
             //
             // btnStudyNameSelectorOk
             //
@@ -480,7 +480,7 @@ namespace FileConverter
             this.Name = "FormDataSetListDialog";
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
-            this.Load += new EventHandler(this.frmDatasetListDialog_Load);
+            this.Load += new EventHandler(this.FormDataSetListDialog_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
         }

@@ -43,7 +43,7 @@ namespace FileConverter.Tests
             WithDialogs(() => form = OpenMainWindow(), dialog =>
             {
                 Studies(dialog).SelectedItem = study;
-                Click(dialog, "lstDataSet_Click");
+                Click(dialog, "lstDataSet_SelectedIndexChanged");
                 Click(dialog, "btnOk_Click");
                 return true;
             });

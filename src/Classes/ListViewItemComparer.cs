@@ -57,7 +57,7 @@ namespace FileConverter.Classes
         ///  <returns>Returns the position of x and y.</returns>
         public int Compare(object x, object y)
         {
-            int comparisionReult = 0;
+            int comparisonResult = 0;
             //Cast x and y objects as ListViewItems
             ListViewItem oListItem1;
             ListViewItem oListItem2;
@@ -78,11 +78,11 @@ namespace FileConverter.Classes
                         {
                             long firstValue = Convert.ToInt64(oListItem1.SubItems[ColumnToSort].Text.Split(new char[] { ' ' })[0], System.Threading.Thread.CurrentThread.CurrentCulture);
                             long secondValue = Convert.ToInt64(oListItem2.SubItems[ColumnToSort].Text.Split(new char[] { ' ' })[0], System.Threading.Thread.CurrentThread.CurrentCulture);
-                            comparisionReult = ObjectCompare.Compare(firstValue, secondValue);
+                            comparisonResult = ObjectCompare.Compare(firstValue, secondValue);
 						}
                         else
                         {
-                            comparisionReult = ObjectCompare.Compare(oListItem1.SubItems[ColumnToSort].Text, oListItem2.SubItems[ColumnToSort].Text);
+                            comparisonResult = ObjectCompare.Compare(oListItem1.SubItems[ColumnToSort].Text, oListItem2.SubItems[ColumnToSort].Text);
                         }
                     }
                     catch (FormatException formatException)
@@ -92,20 +92,20 @@ namespace FileConverter.Classes
                         // not a date throws FormatException, which is not caught here.
                         DateTime firstDate = DateTime.Parse(oListItem1.SubItems[ColumnToSort].Text, CultureInfo.CurrentCulture);
                         DateTime secondDate = DateTime.Parse(oListItem2.SubItems[ColumnToSort].Text, System.Globalization.CultureInfo.CurrentCulture);
-                        comparisionReult = DateTime.Compare(firstDate, secondDate);
+                        comparisonResult = DateTime.Compare(firstDate, secondDate);
                         formatException.ToString();
                     }                    
 
                     if (OrderOfSort == SortOrder.Ascending)
                     {
-                        return comparisionReult;
+                        return comparisonResult;
                     }
  
                     if (OrderOfSort == SortOrder.Descending)
                     {
                         // Descending order negates the ascending result instead of swapping the
                         // operands.
-                        return -comparisionReult;
+                        return -comparisonResult;
                     }
 
                     return 0;
@@ -116,7 +116,7 @@ namespace FileConverter.Classes
                 XConvertUtilityClass.LogErrors("FileConverter.cs", "Compare", exceptionFileConverter.StackTrace);
             }
 
-            return comparisionReult;
+            return comparisonResult;
         }
 
         /// <summary>
