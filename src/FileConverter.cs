@@ -284,10 +284,7 @@ namespace FileConverter
                 // the item appended to the system menu in FileConverter_Load.
                 if (m.Msg == 0x112)
                 {
-                    IntPtr wp = m.WParam;
-                    int i = wp.ToInt32();
-
-                    if (i == aboutId)
+                    if (m.WParam.ToInt32() == aboutId)
                     {
                         var fAbout = new AboutFileConverter();
 
@@ -337,8 +334,7 @@ namespace FileConverter
 
                     else
                     {
-                        string fileConverter = Directory.GetCurrentDirectory();
-                        cmbCBSourceFolder.Items.Add(fileConverter);
+                        cmbCBSourceFolder.Items.Add(Directory.GetCurrentDirectory());
                     }
                     cmbCBSourceFolder.SelectedIndex = 0;
                 }
@@ -462,7 +458,7 @@ namespace FileConverter
                         // same type only while the filtered source-format list keeps its order. An
                         // index outside 0..Count-1 makes the setter throw
                         // ArgumentOutOfRangeException, which the catch below does not handle.
-                        cmbCBSourceType.SelectedIndex = (Int16)Convert.ToInt16((keyPathRead.GetValue(XCONVERT_REG_KEY_LAST_SRC_TYPE)),
+                        cmbCBSourceType.SelectedIndex = Convert.ToInt16(keyPathRead.GetValue(XCONVERT_REG_KEY_LAST_SRC_TYPE),
                                                             Thread.CurrentThread.CurrentCulture);
                     }
                     keyPathRead.Close();
@@ -583,13 +579,11 @@ namespace FileConverter
 
             if (!string.IsNullOrEmpty(strExt))
             {
-                ConvertFileFormat formatInfo = ConvertFileFormat.XCALIBUR_RAW;
-
                 // SrcFormat changes only when the bound value is a ConvertFileFormat. Otherwise
                 // its previous value decides between folder and file listing.
-                if (cmbCBSourceType.SelectedValue.GetType() == formatInfo.GetType())
+                if (cmbCBSourceType.SelectedValue.GetType() == typeof(ConvertFileFormat))
                 {
-                    SrcFormat = (ConvertFileFormat)(Enum.Parse(typeof(ConvertFileFormat), cmbCBSourceType.SelectedValue.ToString()));
+                    SrcFormat = (ConvertFileFormat)cmbCBSourceType.SelectedValue;
                 }
 
                 // Sources of this format are folders. Directories named *.ext are listed, and
@@ -641,7 +635,7 @@ namespace FileConverter
 
                         foreach (FileInfo file in objInfo.GetFiles("*." + strExt))
                         {
-                            bool isValidFile = ((int)file.Attributes & (int)excludedAttributeMask) <= 0;
+                            bool isValidFile = (file.Attributes & excludedAttributeMask) == 0;
 
                             if (isValidFile)
                             {
@@ -688,8 +682,7 @@ namespace FileConverter
         //-----------------------------------------------------------------------
         private static string GetTypeName(string lpFileName)
         {
-            SafeNativeMethods.ShellFileInfo shinfo;
-            shinfo = new SafeNativeMethods.ShellFileInfo();
+            var shinfo = new SafeNativeMethods.ShellFileInfo();
             int cbFileInfo = Marshal.SizeOf(shinfo);
             // The flags argument reuses KILOBYTE's value. Changing KILOBYTE changes what the shell
             // is asked for here as well as the size arithmetic.
@@ -702,13 +695,12 @@ namespace FileConverter
         //-----------------------------------------------------------------------
         private static Icon GetIcon(string lpFileName)
         {
-            SafeNativeMethods.ShellFileInfo shinfo;
-            shinfo = new SafeNativeMethods.ShellFileInfo();
+            var shinfo = new SafeNativeMethods.ShellFileInfo();
             int cbFileInfo = Marshal.SizeOf(shinfo);
             // KILOBYTE + 1 is a different flag value from GetTypeName's, with the same dependency
             // on KILOBYTE.
             SafeNativeMethods.SHGetFileInfoMethod(lpFileName, 0, ref shinfo, cbFileInfo, KILOBYTE + 1);
-            return Icon.FromHandle((shinfo.hIcon));
+            return Icon.FromHandle(shinfo.hIcon);
         }
 
         //-----------------------------------------------------------------------
@@ -716,11 +708,10 @@ namespace FileConverter
         //-----------------------------------------------------------------------
         private static Icon GetFolderIcon(string lpFileName)
         {
-            SafeNativeMethods.ShellFileInfo shinfo;
-            shinfo = new SafeNativeMethods.ShellFileInfo();
+            var shinfo = new SafeNativeMethods.ShellFileInfo();
             int cbFileInfo = Marshal.SizeOf(shinfo);
             SafeNativeMethods.SHGetFileInfoMethod(lpFileName, 0x00000010, ref shinfo, cbFileInfo, KILOBYTE + 1);
-            return Icon.FromHandle((shinfo.hIcon));
+            return Icon.FromHandle(shinfo.hIcon);
         }
 
         //---------------------------------------------------------------------
@@ -743,8 +734,7 @@ namespace FileConverter
 
                     else
                     {
-                        string fileConverter = Directory.GetCurrentDirectory();
-                        cmbDestFolder.Items.Add(fileConverter);
+                        cmbDestFolder.Items.Add(Directory.GetCurrentDirectory());
                     }
                     cmbDestFolder.SelectedIndex = 0;
                 }
@@ -1618,10 +1608,9 @@ namespace FileConverter
         {
             try
             {
-                ConvertFileFormat formatInfo = ConvertFileFormat.XCALIBUR_RAW;
-                if (cmbCBSourceType.SelectedValue.GetType() == formatInfo.GetType())
+                if (cmbCBSourceType.SelectedValue.GetType() == typeof(ConvertFileFormat))
                 {
-                    SrcFormat = (ConvertFileFormat)(Enum.Parse(typeof(ConvertFileFormat), cmbCBSourceType.SelectedValue.ToString()));
+                    SrcFormat = (ConvertFileFormat)cmbCBSourceType.SelectedValue;
                 }
 
                 PopulateDestFormatComboBox(SrcFormat);
@@ -1887,7 +1876,6 @@ namespace FileConverter
             {
                 // change to total controls changed, if new control added change it !
                 arr = new STT_UI[4];
-                Array.Clear(arr, 0, arr.Length);
 
                 var sttEntity = new STT_UI {
                     sData = cmbCBSourceType.Text,
@@ -1943,9 +1931,7 @@ namespace FileConverter
         {
             try
             {
-                int index = tabCtrlConvert.SelectedIndex;
-
-                switch (index)
+                switch (tabCtrlConvert.SelectedIndex)
                 {
                     case 0:
                         ShowEnableStatusItems(false);
@@ -2059,19 +2045,17 @@ namespace FileConverter
         {
             try
             {
-                ConvertFileFormat formatInfo = ConvertFileFormat.ANDI_MS;
-                ConvertFileFormat checkFormat = ConvertFileFormat.XCALIBUR_RAW;
+                ConvertFileFormat sourceFormat = ConvertFileFormat.ANDI_MS;
 
                 // If SelectedValue is not a ConvertFileFormat, destination formats are built for
                 // ANDI_MS.
-                if (cmbCBSourceType.SelectedValue.GetType() == checkFormat.GetType())
+                if (cmbCBSourceType.SelectedValue.GetType() == typeof(ConvertFileFormat))
                 {
-                    formatInfo =
-                        (ConvertFileFormat)(Enum.Parse(typeof(ConvertFileFormat), cmbCBSourceType.SelectedValue.ToString()));
+                    sourceFormat = (ConvertFileFormat)cmbCBSourceType.SelectedValue;
                 }
                 // Destination formats are rebuilt before the file list reloads. If the source
                 // folder no longer exists, the file list and SrcFormat keep their previous values.
-                PopulateDestFormatComboBox(formatInfo);
+                PopulateDestFormatComboBox(sourceFormat);
                 OnSelchangeCbSourceFolder();
                 HandleSourceBnStates();
                 cmbCBSourceType.Focus();

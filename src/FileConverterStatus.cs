@@ -60,7 +60,7 @@ namespace FileConverter
         /// Constructor for the FileConverterStatus form.
         /// </summary>
         /// <param name="convertArrayObject"></param>
-        public FileConverterStatus(BrimerelFisher.Foundation.FConvert.FConvertRecord[] convertArrayObject)
+        public FileConverterStatus(FConvertRecord[] convertArrayObject)
         {
             try
             {
@@ -145,15 +145,13 @@ namespace FileConverter
                 // rest of the dialog is still being set up.
                 btnConversionCancel.Refresh();
 
-                int arrSize1 = localArray.Length;
-
                 //Set the properties of the progress bar
                 prgsBar.Visible = true;
                 // The bar runs from 1 up to the number of non-null records. Null entries are
                 // skipped here and in the conversion loop, so both count the same files.
                 prgsBar.Minimum = 1;
 
-                for (int i = 0; i < arrSize1; i++)
+                for (int i = 0; i < localArray.Length; i++)
                 {
                     if (localArray[i] != null)
                     {
@@ -188,12 +186,10 @@ namespace FileConverter
             //right values.
             try
             {
-                int arraySize1 = localArray.Length;
-                for (int i = 0; i < arraySize1; i++)
+                for (int i = 0; i < localArray.Length; i++)
                 {
                     if (localArray[i] != null)
                     {
-                        pConvRecord = new FConvertRecord();
                         pConvRecord = localArray[i];
                         SourcePathAndName = pConvRecord.RecordSourcePath + "\\" + pConvRecord.RecordSourceName;
                         DestinationPathName = pConvRecord.RecordDestinationPath + "\\" + pConvRecord.RecordDestinationName;
@@ -203,7 +199,7 @@ namespace FileConverter
 
                             // The flag is checked before each conversion, so a cancel takes effect
                             // between files and never interrupts FConvertDoConversion.
-                            if (m_bAbortConversion == true)
+                            if (m_bAbortConversion)
                             {
                                 m_pConversionThread.Abort();
                                 break;

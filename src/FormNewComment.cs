@@ -126,13 +126,10 @@ namespace FileConverter
         {
             try
             {
-                // Enter in the text box runs the same path as OK. btnOk_Click does not use the
-                // placeholder sender and arguments.
+                // Enter in the text box runs the same path as OK.
                 if (e.KeyChar == '\r')
                 {
-                    object objSender = new object();
-                    EventArgs eEvents = new EventArgs();
-                    this.btnOk_Click(objSender, eEvents);
+                    this.btnOk_Click(sender, EventArgs.Empty);
                 }
             }
             catch (XConvertException ex)

@@ -38,7 +38,7 @@ namespace FileConverter.Classes
                 // undefined.
                 OrderOfSort = SortOrder.None;
                 // String comparisons ignore case using the current culture's rules.
-                ObjectCompare = new CaseInsensitiveComparer(System.Globalization.CultureInfo.CurrentCulture);
+                ObjectCompare = new CaseInsensitiveComparer(CultureInfo.CurrentCulture);
             }
             catch (XConvertException exceptionFileConverter)
             {
@@ -85,15 +85,14 @@ namespace FileConverter.Classes
                             comparisonResult = ObjectCompare.Compare(oListItem1.SubItems[ColumnToSort].Text, oListItem2.SubItems[ColumnToSort].Text);
                         }
                     }
-                    catch (FormatException formatException)
+                    catch (FormatException)
                     {
                         // Reached only when column 2's first token is not an integer. The whole
                         // cell is then parsed as a date using the current culture. A cell that is
                         // not a date throws FormatException, which is not caught here.
                         DateTime firstDate = DateTime.Parse(oListItem1.SubItems[ColumnToSort].Text, CultureInfo.CurrentCulture);
-                        DateTime secondDate = DateTime.Parse(oListItem2.SubItems[ColumnToSort].Text, System.Globalization.CultureInfo.CurrentCulture);
+                        DateTime secondDate = DateTime.Parse(oListItem2.SubItems[ColumnToSort].Text, CultureInfo.CurrentCulture);
                         comparisonResult = DateTime.Compare(firstDate, secondDate);
-                        formatException.ToString();
                     }                    
 
                     if (OrderOfSort == SortOrder.Ascending)
